@@ -37,13 +37,14 @@ public class Ai_with_timer : MonoBehaviour
     public bool ai_puck_inside;
     public static bool RoboShoot;
     public static bool donottouch;
-    public bool punch_puck,punch_nextif;
+    public static bool punch_puck;
+    public bool punch_nextif;
     public bool freeze_opp_after_shot,ai_speed_pos_1,delay_second_touch;
     public GameObject freezer;
     public Image ai_master_color_1, ai_master_color_2;
     public Image  player_color_1, player_color_2;
     public Vector3 oldspeed, oldspeed_angular;
-    public int power = 50;
+    public static int power = 50;
     private Vector3 direction;
     public bool first_touch_ai;
     public bool first_touch_player;
@@ -91,7 +92,7 @@ public class Ai_with_timer : MonoBehaviour
 
         if (Set_Position.puckinside && Set_Position.freeze_opp == false && freeze_opp_after_shot == false)
         {
-            Ai.a = 1;
+            a = 1;
         }
 
         // The upper bound is excluded, so values are 0 to 1209. The far-range shot test rnd_shoot

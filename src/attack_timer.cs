@@ -71,8 +71,8 @@ public class attack_timer : MonoBehaviour
         player_color_1.color = new Color(forcolor.color.r, forcolor.color.g, forcolor.color.b, 0);
         player_color_2.color = new Color(forcolor.color.r, forcolor.color.g, forcolor.color.b, 0);
         var direction = player.transform.forward;
-        puck.GetComponent<Rigidbody>().AddForce(direction * Ai.power, ForceMode.Impulse);
-        print("att_timer_add_force_1" + (direction * Ai.power).ToString());
+        puck.GetComponent<Rigidbody>().AddForce(direction * Ai_with_timer.power, ForceMode.Impulse);
+        print("att_timer_add_force_1" + (direction * Ai_with_timer.power).ToString());
         attack_timer_text.gameObject.SetActive(false);
         // Reset so the next possession starts a full count.
         s = 5;
@@ -81,6 +81,6 @@ public class attack_timer : MonoBehaviour
     void Red_screen_off()
     {
         red_screen.SetActive(false);
-        Ai.punch_puck = false;
+        Ai_with_timer.punch_puck = false;
     }
 }
