@@ -175,7 +175,7 @@ public class Ai_with_timer : MonoBehaviour
                 }
 
             }
-            if (Set_Position.freeze_opp)
+            if (Set_Position.freeze_opp && freezer.activeSelf == false)
             {
                 Freeze();
             }

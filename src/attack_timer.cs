@@ -39,6 +39,7 @@ public class attack_timer : MonoBehaviour
             if (Set_Position.puckinside)
             {
              attack_timer_text.gameObject.SetActive(true);
+             at_work = true;
              s -= Time.deltaTime;
                 if (sint == 0)
                 {
@@ -50,6 +51,7 @@ public class attack_timer : MonoBehaviour
                 attack_timer_text.gameObject.SetActive(false);
                 // Releasing the puck resets the countdown to full.
                 call_timer = false;
+                at_work = false;
                 s = 5;
             }
     }
