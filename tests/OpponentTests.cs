@@ -62,7 +62,7 @@ public class OpponentTests : RinkTest
     {
         Until(() => Ai_with_timer.a == 2, 6);
         Assert.True(Vector3.Distance(rink.opponent.transform.position, rink.ai.player_gates.transform.position) > 30);
-        Engine.Run(1);
+        Engine.Run(0.98f);
         Assert.False(rink.puck.activeSelf);
     }
 
