@@ -60,7 +60,7 @@ public class Rink
         player = Place("Player", 15, 0, -20);
         player.tag = "Player";
         ai.player = player;
-        CharacterController body = player.AddComponent<CharacterController>();
+        player.AddComponent<CharacterController>();
         player.AddComponent<AudioSource>();
         Collider reach = player.AddComponent<Collider>();
         reach.radius = 1;
