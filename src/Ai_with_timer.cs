@@ -158,7 +158,7 @@ public class Ai_with_timer : MonoBehaviour
                 if (distance_on_gates > 30f) {
                     if (rnd_shoot > 1200 && donottouch == false && ai_puck_inside == true) {
                         // donottouch blocks scheduling another shot until Donottouch_off runs, 3 s
-                        // after Stop_a.
+                        // after Stop_a, or until the puck is lost.
                         donottouch = true;
                         Invoke("Stop_a", rnd_sec);
                         vsdoubleshot = true;
@@ -285,13 +285,16 @@ public class Ai_with_timer : MonoBehaviour
                 }
             }
 
-            // If the opponent was carrying, contact knocks the puck out backwards. The opponent
-            // then returns to chasing after a 2 s pause.
+            // If the opponent was carrying, contact knocks the puck out backwards and calls off a
+            // shot it had scheduled. The opponent then returns to chasing after a 2 s pause.
             if (ai_puck_inside == true)
             {
                 print("i lose the puck");
                 ai_puck_inside = false;
+                CancelInvoke("Stop_a");
+                donottouch = false;
                 ai_master_color_1.color = new Color(forcolor.color.r, forcolor.color.g, forcolor.color.b, 0);
+                ai_master_color_2.color = new Color(forcolor.color.r, forcolor.color.g, forcolor.color.b, 0);
                 puck.SetActive(true);
                 puck.transform.position = new Vector3(puck.transform.position.x + 10, puck.transform.position.y, puck.transform.position.z + 10);
                 var direction = transform.forward * -1;
@@ -348,7 +351,7 @@ public class Ai_with_timer : MonoBehaviour
                 
                 // A small t puts the puck just ahead of the opponent on the line to the target.
                 // For example, speed_puck_res 10 and a 0.02 s step give 20% of the way.
-                puck.transform.position = Vector3.Slerp(transform.position, shot_result_1.transform.position, speed_puck_res * Time.fixedDeltaTime);
+                puck.transform.position = Vector3.Lerp(transform.position, shot_result_1.transform.position, speed_puck_res * Time.fixedDeltaTime);
                 print("dot1");
                 break;
             case 1:
@@ -395,6 +398,7 @@ public class Ai_with_timer : MonoBehaviour
     /// </summary>
     public void Freeze_after_shoot()
     {
+        freeze_opp_after_shot = true;
         oldspeed = gameObject.GetComponent<Rigidbody>().velocity;
         oldspeed_angular = gameObject.GetComponent<Rigidbody>().angularVelocity;
         gameObject.GetComponent<Rigidbody>().velocity = Vector3.zero;

@@ -14,9 +14,9 @@ public class F3_Ship : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Eases towards the finish place. For example, 0.3 × 0.02 covers 0.6% of the remaining
-        // distance per frame, so it slows near the end.
-        transform.position = Vector3.Slerp(transform.position, f3_ship_finishplace.transform.position, speed_ship*Time.fixedDeltaTime);
+        // Eases towards the finish place. For example, 0.3 × a 0.02 s frame covers 0.6% of the
+        // remaining distance, so it slows near the end.
+        transform.position = Vector3.Slerp(transform.position, f3_ship_finishplace.transform.position, speed_ship*Time.deltaTime);
         gameObject.transform.LookAt(f3_ship_finishplace.transform.position);
     }
 }

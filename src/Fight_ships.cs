@@ -30,6 +30,7 @@ public class Fight_ships : MonoBehaviour
         Ship_shot.gameObject.SetActive(false);
         Shooted.gameObject.SetActive(false);
         Explo_death_star.gameObject.SetActive(false);
+        Fire_in_the_hole.gameObject.SetActive(false);
         // rnd_shoot is re-rolled every frame, so the delay is the value drawn in the last frame.
         Invoke("Shot", rnd_shoot);
     }

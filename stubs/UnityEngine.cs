@@ -303,6 +303,11 @@ namespace UnityEngine
             Engine.invokes.Add(new Engine.Invocation { behaviour = this, method = methodName, due = Time.time + time, repeat = repeatRate });
         }
 
+        public void CancelInvoke(string methodName)
+        {
+            Engine.invokes.RemoveAll(call => call.behaviour == this && call.method == methodName);
+        }
+
         public void StartCoroutine(IEnumerator routine)
         {
             if (routine.MoveNext())

@@ -46,7 +46,7 @@ public class OpponentTests : RinkTest
         GameObject[] results = { rink.ai.shot_result_1, rink.ai.shot_result_2, rink.ai.shot_result_3, rink.ai.shot_result_4, rink.ai.shot_result_5 };
         Vector3 target = results[rink.ai.Shot_res].transform.position;
         float t = rink.ai.speed_puck_res * Time.fixedDeltaTime;
-        Near(rink.ai.Shot_res == 0 ? Vector3.Slerp(at, target, t) : Vector3.Lerp(at, target, t), rink.puck.transform.position);
+        Near(Vector3.Lerp(at, target, t), rink.puck.transform.position);
         Near(rink.opponent.transform.forward * 25, rink.puck.GetComponent<Rigidbody>().velocity);
 
         Engine.Run(1.9f);
@@ -108,10 +108,10 @@ public class OpponentTests : RinkTest
     }
 
     [Fact]
-    public void Player_knocks_the_puck_from_the_carrying_opponent()
+    public void Player_knocks_the_puck_from_the_carrying_opponent_and_its_pending_shot_is_called_off()
     {
-        rink.puck.transform.position = new Vector3(0, 0.1f, 15);
-        Until(() => Ai_with_timer.a == 2, 3);
+        rink.puck.transform.position = new Vector3(0, 0.1f, -15);
+        Until(() => Ai_with_timer.a == 2, 6);
         Vector3 puck = rink.puck.transform.position;
         rink.player.transform.position = rink.opponent.transform.position;
         Engine.Run(0.02f);
@@ -120,6 +120,9 @@ public class OpponentTests : RinkTest
         Assert.Equal(0, Ai_with_timer.a);
         Near(puck + new Vector3(10, 0, 10), rink.puck.transform.position);
         Near(rink.opponent.transform.forward * -50, rink.puck.GetComponent<Rigidbody>().velocity);
+        Engine.Run(0.6f);
+        Assert.False(Ai_with_timer.RoboShoot);
+        Assert.False(Ai_with_timer.donottouch);
     }
 
     [Fact]
